@@ -21,10 +21,6 @@ public class eventHandlerMain : MonoBehaviour
         musicOnBtn = musicBtn.sprite;
         AudioListener.pause = false;
 
-        musicBtn = GameObject.Find("btn_music").GetComponent<Image>();
-        musicOnBtn = musicBtn.sprite;
-        AudioListener.pause = false;
-
         // The mute state comes from the static flag, so a music choice made earlier still applies
         // when the menu reloads.
         if (GameVars.disableMusic)
